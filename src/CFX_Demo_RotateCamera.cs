@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CFX_Demo_RotateCamera : MonoBehaviour {
+	public static bool rotating = true;
+
+	public Transform rotationCenter;
+	public float speed = 30;
+
+	void Update(){
+		if(rotating){
+			// Speed is degrees per second around world up; rotating is static, so one flag pauses
+			// every instance.
+			transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+		}
+	}
+
+}

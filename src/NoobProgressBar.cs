@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows a fill bar by cutting a slice of fullSprite that is Progress times its width.
+/// </summary>
+public class NoobProgressBar : MonoBehaviour 
+{	
+	public SpriteRenderer spriteRendr;
+	public Sprite fullSprite;
+	
+	private Rect spriteRect;
+	public Rect newRect = new Rect();
+
+	public float yAssume = 0.5f;
+	public float xAssume = 0;
+
+	//Debug
+	public bool debugCrop = false;
+
+	//----------VARIABLES----------
+	private float _progress = 0.5f;
+
+	//----------ACCESSORS----------
+	public float Progress
+	{
+		get{
+			return _progress;
+		}
+		set{
+			// Each change builds a new Sprite, so set it only when the value changes.
+			_progress = value;
+			crop();
+		}
+	}
+	
+	void Start () 
+	{
+		crop ();
+	}
+	void Update()
+	{
+		if(debugCrop)
+		{
+			// Ticking debugCrop in the inspector re-crops once and then clears the flag.
+			debugCrop = false;
+			crop();
+		}
+	}
+	
+	void loadRect()
+	{
+		spriteRect = fullSprite.textureRect;
+		
+		// A width of 300 at progress 0.5 gives a slice 150 wide.
+		float cachedWidth = spriteRect.size.x * _progress;
+		
+		newRect = new Rect(spriteRect.x, spriteRect.y, cachedWidth, spriteRect.size.y);
+		
+		//newRect.position in relation to spriteRect
+		newRect.position = new Vector2(xAssume, yAssume);	
+	}
+	
+	public void crop()
+	{
+		loadRect();
+		
+		int ppu = 200;
+		Sprite newSprite = Sprite.Create(fullSprite.texture, newRect, newRect.position, ppu);
+
+		spriteRendr.sprite = newSprite;
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Base class so that components showing values can be refreshed through IRefreshable.
+/// </summary>
+public abstract class RefreshableParent : UnityEngine.MonoBehaviour, IRefreshable
+{
+    public abstract void Refresh();
+}
