@@ -95,11 +95,14 @@ public class AchivementController : BaseController
 
     void CheckForAchievements()
     {
-        // Only mAchievementList is checked here. Entries in PlayerList are never checked in this
-        // method.
+        // Characters in PlayerList are checked too, since some unlock by score.
         foreach (NoobAchivement Ach in mAchievementList)
         {
             Ach.CheckForCompletion();
+        }
+        foreach (BuyablePlayer Player in PlayerList)
+        {
+            Player.CheckForCompletion();
         }
     }
     /// <summary>

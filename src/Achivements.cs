@@ -1,5 +1,171 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
+public class ApprehenticeAch : NoobAchivement
+{
+    public override string getID()
+    {
+        return "YOUR_APPRENTICE_ACHIEVEMENT_ID";
+    }
+
+    public override void CheckForCompletion()
+    {
+        long lFloorDestroyed = ScoreController.Instance.TotalFloorDestroyed;
+        // The first rung of the lifetime floor ladder: 1000 floors across all runs.
+        if (lFloorDestroyed >= 1000)
+        {
+            UnlockAchievement();
+        }
+    }
+
+    public override string getKey()
+    {
+        return "ACH_APPRENTICE";
+    }
+
+    public override bool IsCharacterAchivement()
+    {
+        return false;
+    }
+}
+
+public class BerserkAch : NoobAchivement
+{
+    public override string getID()
+    {
+        return "YOUR_BERSERK_ACHIEVEMENT_ID";
+    }
+
+    public override void CheckForCompletion()
+    {
+        long lFloorDestroyed = ScoreController.Instance.TotalFloorDestroyed;
+        // 3000 lifetime floors.
+        if (lFloorDestroyed >= 3000)
+        {
+            UnlockAchievement();
+        }
+    }
+
+    public override string getKey()
+    {
+        return "ACH_BERSERK";
+    }
+
+    public override bool IsCharacterAchivement()
+    {
+        return false;
+    }
+}
+
+public class BillyAch : BuyablePlayer
+{
+    public BillyAch()
+    {
+        PlayerChar = PLAYER_CHAR.CHAR_BILLY;
+    }
+    public override string getID()
+    {
+        return "YOUR_BILLY_ACHIEVEMENT_ID";
+    }
+
+    public override void CheckForCompletion()
+    {
+
+    }
+
+    public override string getKey()
+    {
+        return "ACH_BILLY";
+    }
+}
+
+public class BrootAch : BuyablePlayer
+{
+    public BrootAch()
+    {
+        PlayerChar = PLAYER_CHAR.CHAR_BROOT;
+    }
+    public override string getID()
+    {
+        return "YOUR_BROOT_ACHIEVEMENT_ID";
+    }
+
+    public override void CheckForCompletion()
+    {
+
+    }
+
+    public override string getKey()
+    {
+        return "ACH_BROOT";
+    }
+}
+
+/// <summary>
+/// A character for the shop. Buying one is unlocking its achievement; price, currency and board
+/// come from its NoobPlayer.
+/// </summary>
+public abstract class BuyablePlayer : NoobAchivement, IBuyable
+{
+    public PLAYER_CHAR PlayerChar { get; set; }
+    public NoobPlayer Player { get; set; }
+
+    public override bool IsCharacterAchivement()
+    {
+        return true;
+    }
+
+    public long GetPrice()
+    {
+        return (long)Player.Price;
+    }
+
+    public NOOB_CURRENCY GetCurrency()
+    {
+        return Player.Currency;
+    }
+
+    public Sprite GetBoardSprite()
+    {
+        return Player.ShopBoardSprite;
+    }
+
+    public bool IsBought()
+    {
+        return IsUnlocked();
+    }
+
+    /// <summary>
+    /// A character not yet bought is paid for from the coin or diamond total; false when that is
+    /// short. A bought character is saved as the one played.
+    /// </summary>
+    public bool Buy()
+    {
+        if (!IsBought())
+        {
+            ScoreController score = ScoreController.Instance;
+            if (GetCurrency() == NOOB_CURRENCY.COIN)
+            {
+                if (score.TotalCoin < GetPrice())
+                {
+                    return false;
+                }
+                score.TotalCoin -= GetPrice();
+            }
+            else
+            {
+                if (score.TotalDiamond < GetPrice())
+                {
+                    return false;
+                }
+                score.TotalDiamond -= GetPrice();
+            }
+            UnlockAchievement();
+        }
+        RandomnessController.Instance.ChangePlayerIndex(PlayerChar);
+        return true;
+    }
+}
+
 public class CarnageAch : NoobAchivement
 {
     public override string getID()

@@ -206,15 +206,15 @@ public class FragmentController : BaseController
         firstFrag.Remove();
         RandomnessController.Instance.GetExplosion().SetActive(true);
         RandomnessController.Instance.GetExplosion().SendMessage("Deactivate");
-        // The score is added after a fixed update so a hit that also kills the player does not
-        // count.
+        // The score is added after a fixed update so a hit that also kills or holds the player dead
+        // does not count.
         StartCoroutine(IncreaseScore());
     }
 
     IEnumerator IncreaseScore()
     {
         yield return new WaitForFixedUpdate();
-        if (!IsDead)
+        if (!IsDead && !IsHoldDead)
         {
             ScoreController.Instance.Score += 1;
         }

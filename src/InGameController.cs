@@ -18,6 +18,7 @@ public class InGameController : BaseController
     void Awake()
     {
         _instance = this;
+        AddMeToController();
     }
 
     public List<BaseController> mControllers = new List<BaseController>();

@@ -49,8 +49,8 @@ public class OptionsManager : BaseController
 	// Use this for initialization
 	void Start () 
 	{
-		// Sound is turned on and saved at every start, whatever was stored before.
-		SoundOn = true; //To set sound at start
+		// Applies the stored choice at every start.
+		SoundOn = SoundOn; //To set sound at start
 	}
 
 	/// <summary>

@@ -186,7 +186,7 @@ public class PlayerController : BaseController {
 
 	private void Hit(PlayerController.PLAYER_SIDE side)
 	{
-		if (IsDead)
+		if (IsDead || IsHoldDead)
 			return;
 		
 		switch (side) {

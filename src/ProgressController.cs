@@ -32,8 +32,9 @@ public class ProgressController : BaseController {
 		if (!IsPlayableInMode (ModeController.Instance.CurrentMode))
 			return;
 
-		// Draining waits for the first strike after a Reset or Revive.
-		if (IsPause || IsDead || _isFirstHitPending)
+		// Draining waits for the first strike after a Reset or Revive, and stops while the player
+		// is held dead.
+		if (IsPause || IsDead || IsHoldDead || _isFirstHitPending)
 			return;
 
 		if (AdController.Instance.CheckIfAdIsVisible ()) {

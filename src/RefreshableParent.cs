@@ -4,4 +4,10 @@
 public abstract class RefreshableParent : UnityEngine.MonoBehaviour, IRefreshable
 {
     public abstract void Refresh();
+
+    // Shows fresh values each time its screen is shown.
+    void OnEnable()
+    {
+        Refresh();
+    }
 }

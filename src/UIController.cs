@@ -77,9 +77,8 @@ public class UIController : BaseController
 	{
 		if (Input.GetKeyUp(KeyCode.Escape))
 		{
-			// Each mode step runs when either the ad or the overlay does not consume the back
-			// press; both must consume it to block the step.
-			if (!AdController.Instance.CheckOnBackPressed() || !OverlayController.Instance.CheckOnBackPressed())
+			// The mode step runs only when neither the ad nor the overlay consumes the back press.
+			if (!AdController.Instance.CheckOnBackPressed() && !OverlayController.Instance.CheckOnBackPressed())
 			{
 				switch (ModeController.Instance.CurrentMode)
 				{
@@ -390,6 +389,7 @@ public class UIController : BaseController
 	
 	public void ChangeModeToMarket()
 	{
+		OverlayController.Instance.ShowMarket();
 	}
 	
 	public void ChangeModeToShop()
