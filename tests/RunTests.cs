@@ -108,8 +108,10 @@ public class RunTests
 		Assert.Equal(0, ScoreController.Instance.Score);
 
 		Fragment bottom = Game.Floors[0];
+		float bar = ProgressController.Instance.ProgressBar.value;
 		Game.Run("left", "right", "wait 2");
 		Assert.Same(bottom, Game.Floors[0]);
+		Assert.Equal(bar, ProgressController.Instance.ProgressBar.value);
 		Assert.Empty(Object.FindObjectsOfType<CFX_AutoDestructShuriken>());
 	}
 
@@ -236,6 +238,7 @@ public class RunTests
 		Game.Run("options", "credits", "back");
 		Assert.Equal(MODE.MODE_OPTIONS, ModeController.Instance.CurrentMode);
 
+		Game.Run("home");
 		Game.HoldDeath(0);
 		Game.Run("skip", "back");
 		Assert.Equal(MODE.MODE_MAIN_MENU, ModeController.Instance.CurrentMode);
