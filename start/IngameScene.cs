@@ -40,6 +40,11 @@ public class IngameScene
 		root = new GameObject(NoobConstants.SCENE_INGAME);
 		root.SetActive(false);
 
+		// The script order: ModeController and InGameController first, as other Awakes use them.
+		// FragmentController listens for modes before UIController's Start opens the main menu, so
+		// the coins are hidden there. ScoreController and UIController come before PlayerController,
+		// so the death screen shows the totals with the run added and back is handled by UIController
+		// first.
 		Add<ModeController>("ModeController");
 		Add<InGameController>("InGameController");
 		Add<ScoreController>("ScoreController");

@@ -51,7 +51,7 @@ namespace UnityEngine
 
 		public virtual Bounds bounds
 		{
-			get { return new Bounds(transform.position, Vector3.zero); }
+			get { return new Bounds(Vector3.zero); }
 		}
 	}
 
@@ -60,7 +60,7 @@ namespace UnityEngine
 		public Sprite sprite;
 
 		/// <summary>
-		/// Centred on the object, as large as the sprite in world units.
+		/// As large as the sprite in world units.
 		/// </summary>
 		public override Bounds bounds
 		{
@@ -71,7 +71,7 @@ namespace UnityEngine
 					return base.bounds;
 				}
 				Rect r = sprite.textureRect;
-				return new Bounds(transform.position, new Vector3(r.width / sprite.pixelsPerUnit, r.height / sprite.pixelsPerUnit, 0));
+				return new Bounds(new Vector3(r.width / sprite.pixelsPerUnit, r.height / sprite.pixelsPerUnit, 0));
 			}
 		}
 	}

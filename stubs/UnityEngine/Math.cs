@@ -50,11 +50,6 @@ namespace UnityEngine
 		{
 			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")";
-		}
 	}
 
 	/// <summary>
@@ -106,14 +101,15 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// Only the size is kept; nothing reads where the box stands.
+	/// </summary>
 	public struct Bounds
 	{
-		public Vector3 center;
 		public Vector3 size;
 
-		public Bounds(Vector3 center, Vector3 size)
+		public Bounds(Vector3 size)
 		{
-			this.center = center;
 			this.size = size;
 		}
 	}
