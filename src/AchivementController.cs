@@ -38,13 +38,6 @@ public class AchivementController : BaseController
         PlayerList.Add(new BillyAch());
         PlayerList.Add(new BrootAch());
         PlayerList.Add(new HammerSinghAch());
-        // Scores and achievement state are fetched only when the game service manager exists.
-        // Otherwise unlock checks rely on PlayerPrefs alone.
-        if (NoobGPGManager.Instance != null)
-        {
-            NoobGPGManager.Instance.LoadScore();
-            LoadAchievements();
-        }
     }
     public void LoadAchievements()
     {

@@ -480,6 +480,13 @@ public class NoobGPGManager : BaseController
 
 			Social.localUser.Authenticate((bool success) => {
 				NoobLogger.LogWarning("Authentication result = " + success);
+				// Scores and achievement state are fetched once signed in. Until then unlock checks
+				// rely on PlayerPrefs alone.
+				if (success)
+				{
+					LoadScore();
+					AchivementController.Instance.LoadAchievements();
+				}
 			});
 	}
 

@@ -9,6 +9,7 @@ public class NoobProgressBar : MonoBehaviour
 	public Sprite fullSprite;
 	
 	private Rect spriteRect;
+	private Sprite lastSprite;
 	public Rect newRect = new Rect();
 
 	public float yAssume = 0.5f;
@@ -27,7 +28,7 @@ public class NoobProgressBar : MonoBehaviour
 			return _progress;
 		}
 		set{
-			// Each change builds a new Sprite, so set it only when the value changes.
+			// Each change builds a new Sprite and frees the last, so set it only when the value changes.
 			_progress = value;
 			crop();
 		}
@@ -55,9 +56,6 @@ public class NoobProgressBar : MonoBehaviour
 		float cachedWidth = spriteRect.size.x * _progress;
 		
 		newRect = new Rect(spriteRect.x, spriteRect.y, cachedWidth, spriteRect.size.y);
-		
-		//newRect.position in relation to spriteRect
-		newRect.position = new Vector2(xAssume, yAssume);	
 	}
 	
 	public void crop()
@@ -65,8 +63,15 @@ public class NoobProgressBar : MonoBehaviour
 		loadRect();
 		
 		int ppu = 200;
-		Sprite newSprite = Sprite.Create(fullSprite.texture, newRect, newRect.position, ppu);
+		// xAssume and yAssume are the pivot, so the slice grows from the left edge.
+		Sprite newSprite = Sprite.Create(fullSprite.texture, newRect, new Vector2(xAssume, yAssume), ppu);
 
+		// The slice of the last crop is shown no more, so it is freed.
+		if(lastSprite != null)
+		{
+			Destroy(lastSprite);
+		}
+		lastSprite = newSprite;
 		spriteRendr.sprite = newSprite;
 	}
 }

@@ -97,10 +97,9 @@ public class LayoutTests
 		Engine.Reset();
 		NoobProgressBar bar = new GameObject("Bar").AddComponent<NoobProgressBar>();
 		bar.spriteRendr = bar.gameObject.AddComponent<SpriteRenderer>();
-		bar.fullSprite = Blank(300, 40, 200);
+		bar.fullSprite = Sprite.Create(new Texture2D(512, 256), new Rect(100, 60, 300, 40), new Vector2(0.5f, 0.5f), 200);
 		bar.Progress = 0.25f;
-		Assert.Equal(75f, bar.spriteRendr.sprite.textureRect.width);
-		Assert.Equal(40f, bar.spriteRendr.sprite.textureRect.height);
+		Assert.Equal(new Rect(100, 60, 75, 40), bar.spriteRendr.sprite.textureRect);
 	}
 
 	[Fact]

@@ -267,6 +267,7 @@ public class RunTests
 		Assert.Equal(50f, PlayerPrefs.GetFloat("KEY_TOTALFLOOR"));
 		score.TotalFloorDestroyed = 60;
 		Assert.Equal(60f, PlayerPrefs.GetFloat("KEY_TOTALFLOOR"));
+		Social.localUser.Authenticate(ok => { });
 		Social.LoadScores("YOUR_TOTAL_LEADERBOARD_ID", scores => Assert.Equal("60", Assert.Single(scores).formattedValue));
 	}
 

@@ -129,17 +129,19 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void ServiceStateLoadsAtLaunchAndSignInComesFourSecondsLater()
+	public void SignInComesFourSecondsAfterLaunchAndLoadsTheServiceState()
 	{
 		Engine.Reset();
 		Social.ReportProgress("YOUR_DROGO_ACHIEVEMENT_ID", 100, ok => { });
 		Program.Launch();
-		Assert.True(AchivementController.Instance.GetCharacterFromEnum(PLAYER_CHAR.CHAR_DROGO).IsUnlocked());
-		Assert.Equal(1, PlayerPrefs.GetInt("ACH_DROGO", 0));
+		BuyablePlayer drogo = AchivementController.Instance.GetCharacterFromEnum(PLAYER_CHAR.CHAR_DROGO);
 		Game.Run("wait 3.8");
 		Assert.False(Social.localUser.authenticated);
+		Assert.False(drogo.IsUnlocked());
 		Game.Run("wait 0.3");
 		Assert.True(Social.localUser.authenticated);
+		Assert.True(drogo.IsUnlocked());
+		Assert.Equal(1, PlayerPrefs.GetInt("ACH_DROGO", 0));
 	}
 
 	[Fact]

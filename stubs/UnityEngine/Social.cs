@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Social API with a local game service: reported progress and
-// scores are kept in memory and come back from the Load calls; the Show calls print what is kept.
+// scores are kept in memory and come back from the Load calls once the local user has signed in;
+// the Show calls print what is kept.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -74,12 +75,12 @@ namespace UnityEngine
 
 		public static void LoadAchievements(Action<IAchievement[]> callback)
 		{
-			callback(achievements.ToArray());
+			callback(localUser.authenticated ? achievements.ToArray() : new IAchievement[0]);
 		}
 
 		public static void LoadScores(string board, Action<IScore[]> callback)
 		{
-			callback(boards.ContainsKey(board) ? boards[board].ToArray() : new IScore[0]);
+			callback(localUser.authenticated && boards.ContainsKey(board) ? boards[board].ToArray() : new IScore[0]);
 		}
 
 		public static void ShowAchievementsUI()
