@@ -118,39 +118,37 @@ public class AnchorController : MonoBehaviour {
         // z is zeroed so anchored objects sit on the z=0 plane.
         botLpos = new Vector3(botLpos.x, botLpos.y, 0);
         topRpos = new Vector3(topRpos.x, topRpos.y, 0);
-        // topLpos actually holds the bottom-right corner and botRpos the top-left, which is why
-        // LEFT_TOP reads botRpos.
-        Vector3 topLpos = new Vector3(topRpos.x, botLpos.y, 0);
-        Vector3 botRpos = new Vector3(botLpos.x, topRpos.y, 0);
+        Vector3 botRpos = new Vector3(topRpos.x, botLpos.y, 0);
+        Vector3 topLpos = new Vector3(botLpos.x, topRpos.y, 0);
 
         switch (anchorPosition)
         {
             case ANCHOR_POS.ANCHOR_LEFT_TOP:
-                vret = botRpos;
+                vret = topLpos;
                 break;
             case ANCHOR_POS.ANCHOR_LEFT_CENTER:
-                vret = new Vector3(botRpos.x, 0, 0);
+                vret = new Vector3(topLpos.x, 0, 0);
                 break;
             case ANCHOR_POS.ANCHOR_LEFT_BOTTOM:
                 vret = botLpos;
                 break;
             case ANCHOR_POS.ANCHOR_MIDDLE_TOP:
-                vret = new Vector3(0, botRpos.y, 0);
+                vret = new Vector3(0, topLpos.y, 0);
                 break;
             case ANCHOR_POS.ANCHOR_MIDDLE_CENTER:
                 vret = Vector3.zero;
                 break;
             case ANCHOR_POS.ANCHOR_MIDDLE_BOTTOM:
-                vret = new Vector3(0, topLpos.y, 0);
+                vret = new Vector3(0, botRpos.y, 0);
                 break;
             case ANCHOR_POS.ANCHOR_RIGHT_TOP:
                 vret = topRpos;
                 break;
             case ANCHOR_POS.ANCHOR_RIGHT_CENTER:
-                vret = new Vector3(topLpos.x, 0, 0);
+                vret = new Vector3(botRpos.x, 0, 0);
                 break;
             case ANCHOR_POS.ANCHOR_RIGHT_BOTTOM:
-                vret = topLpos;
+                vret = botRpos;
                 break;
             default:
                 break;
