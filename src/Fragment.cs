@@ -88,32 +88,32 @@ public class Fragment : MonoBehaviour
 	
 	public void AddPickup()
 	{
-		bool is_L2F = false;
-		bool is_L3F = false;
+		bool leftFree = false;
+		bool rightFree = false;
 
 		// Pickup goes on the side without a balcony: left (-2) for right-balcony pieces, right
 		// (+2) for left-balcony pieces, either side at random for blank ones.
 		switch (mType)
 		{
 		case FRAG_TYPE.FRAG_BLANK:
-			is_L2F = true;
-			is_L3F = true;
+			leftFree = true;
+			rightFree = true;
 			break;
 		case FRAG_TYPE.FRAG_LEFT:
-			is_L3F = true;
+			rightFree = true;
 			break;
 		case FRAG_TYPE.FRAG_RIGHT:
-			is_L2F = true;
+			leftFree = true;
 			break;
 		case FRAG_TYPE.FRAG_LEFT_NO_WINDOW:
-			is_L3F = true;
+			rightFree = true;
 			break;
 		case FRAG_TYPE.FRAG_RIGHT_NO_WINDOW:
-			is_L2F = true;
+			leftFree = true;
 			break;
 		case FRAG_TYPE.FRAG_BLANK_NO_WINDOW:
-			is_L2F = true;
-			is_L3F = true;
+			leftFree = true;
+			rightFree = true;
 			break;
 		}
 		
@@ -135,18 +135,18 @@ public class Fragment : MonoBehaviour
 		// created.
 		if (pickupPrefab != null)
 		{
-			if (is_L2F && ! is_L3F)
+			if (leftFree && ! rightFree)
 			{
 				PickupObject = Instantiate(pickupPrefab, this.transform.position + new Vector3(-2,0,0), Quaternion.identity) as GameObject;
 				// Parented to the piece so it moves with it and is destroyed along with it.
 				PickupObject.transform.parent = this.transform;
 			}
-			else if (! is_L2F && is_L3F)
+			else if (! leftFree && rightFree)
 			{
 				PickupObject = Instantiate(pickupPrefab, this.transform.position + new Vector3(2,0,0), Quaternion.identity) as GameObject;
 				PickupObject.transform.parent = this.transform;
 			}
-			else if (is_L2F && is_L3F)
+			else if (leftFree && rightFree)
 			{
 				// Range(0, 2) gives 0 or 1, a 50/50 choice of side.
 				int rand = UnityEngine.Random.Range(0,2);
