@@ -18,7 +18,7 @@ public class PlayerController : BaseController {
 	}
 	private static PlayerController _instance = null;
 	public Animator mAnimator;
-	public PlayerController.PLAYER_SIDE mPlayerSide;
+	public PLAYER_SIDE mPlayerSide;
 	public Transform Pos_Left;
 	public Transform Pos_Right;
 
@@ -62,16 +62,16 @@ public class PlayerController : BaseController {
 		Reset ();
 	}
 
-	private void ChangeTransform(PlayerController.PLAYER_SIDE side)
+	private void ChangeTransform(PLAYER_SIDE side)
 	{
 		Transform refTrans;
 
 		switch (side) {
-		case PlayerController.PLAYER_SIDE.SIDE_LEFT:
+		case PLAYER_SIDE.SIDE_LEFT:
 			refTrans = Pos_Left;
 			break;
 			
-		case PlayerController.PLAYER_SIDE.SIDE_RIGHT:
+		case PLAYER_SIDE.SIDE_RIGHT:
 			refTrans = Pos_Right;
 			break;
 
@@ -171,10 +171,10 @@ public class PlayerController : BaseController {
 
 		// If both sides are pressed in the same frame, left wins.
 		if (pressLeft || touchLeft|| tapLeft) {
-			Hit (PlayerController.PLAYER_SIDE.SIDE_LEFT);
+			Hit (PLAYER_SIDE.SIDE_LEFT);
 
 		} else if (pressRight || touchRight || tapRight) {
-			Hit (PlayerController.PLAYER_SIDE.SIDE_RIGHT);
+			Hit (PLAYER_SIDE.SIDE_RIGHT);
 
 		} else {
 			// With no input the animator goes back to state 0, so the strike state lasts until the
@@ -184,17 +184,17 @@ public class PlayerController : BaseController {
 		}
 	}// Update
 
-	private void Hit(PlayerController.PLAYER_SIDE side)
+	private void Hit(PLAYER_SIDE side)
 	{
 		if (IsDead || IsHoldDead)
 			return;
 		
 		switch (side) {
-		case PlayerController.PLAYER_SIDE.SIDE_LEFT:
+		case PLAYER_SIDE.SIDE_LEFT:
 			mAnimator.SetInteger ("state", 1);
 			break;
 
-		case PlayerController.PLAYER_SIDE.SIDE_RIGHT:
+		case PLAYER_SIDE.SIDE_RIGHT:
 			mAnimator.SetInteger ("state", 1);
 			break;
 		}// switch
@@ -232,7 +232,7 @@ public class PlayerController : BaseController {
 		mPlayerObject = RandomnessController.Instance.InstantiatePlayer ();
 		mAnimator = mPlayerObject.GetComponent<Animator> ();
 
-		ChangeTransform (PlayerController.PLAYER_SIDE.SIDE_LEFT);
+		ChangeTransform (PLAYER_SIDE.SIDE_LEFT);
 	}
 
 	/// <summary>
@@ -248,7 +248,7 @@ public class PlayerController : BaseController {
 		mPlayerObject = RandomnessController.Instance.InstantiatePlayer ();
 		mAnimator = mPlayerObject.GetComponent<Animator> ();
 
-		ChangeTransform (PlayerController.PLAYER_SIDE.SIDE_LEFT);
+		ChangeTransform (PLAYER_SIDE.SIDE_LEFT);
 		UIController.Instance.RefreshPanels ();
 	}// ReviveController
 
@@ -310,8 +310,9 @@ public class PlayerController : BaseController {
 			GameObject.Destroy (mPlayerObject);	
 		mPlayerObject = RandomnessController.Instance.GetPlayer (character);
 		mAnimator = mPlayerObject.GetComponent<Animator> ();
-		ChangeTransform (PlayerController.PLAYER_SIDE.SIDE_LEFT);
+		ChangeTransform (PLAYER_SIDE.SIDE_LEFT);
 		BuyablePlayer bp = AchivementController.Instance.GetCharacterFromEnum (character);
-		(bp.Player = mPlayerObject.GetComponent<NoobPlayer> ()).ShoppingPlayer = bp;
+		bp.Player = mPlayerObject.GetComponent<NoobPlayer> ();
+		bp.Player.ShoppingPlayer = bp;
 	}
 }
