@@ -277,8 +277,7 @@ public class UIController : BaseController
 			if (UnixTimestamp >= timeStamp + (1 * 24 * 3600))
 			{
 				// Range(0, 7) returns 0 to 6, so a 1 in 7 chance per eligible call.
-				int num = UnityEngine.Random.Range(0, 7);
-				if (num == 5)
+				if (UnityEngine.Random.Range(0, 7) == 5)
 				{
 					NoobDialogPlugin.CallRateUsDialog();
 					PlayerPrefs.SetFloat("RateUsTime", UnixTimestamp);
@@ -287,8 +286,7 @@ public class UIController : BaseController
 		}
 		else
 		{
-			int num = UnityEngine.Random.Range(0, 7);
-			if (num == 5)
+			if (UnityEngine.Random.Range(0, 7) == 5)
 			{
 				NoobDialogPlugin.CallRateUsDialog();
 				// The timestamp is saved only when the dialog is shown, so until then every call
