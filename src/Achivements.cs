@@ -540,10 +540,10 @@ public class OmahaAch : BuyablePlayer
     public override void CheckForCompletion()
     {
         long lScore = ScoreController.Instance.Score;
-        long lDestoryedFloor = ScoreController.Instance.TotalFloorDestroyed;
+        long lDestroyedFloor = ScoreController.Instance.TotalFloorDestroyed;
         // Either condition is enough, for example a run of 300 points with a lifetime total of
         // only 50 floors.
-        if (lScore >= 300 || lDestoryedFloor >= 2000)
+        if (lScore >= 300 || lDestroyedFloor >= 2000)
         {
             UnlockAchievement();
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GotoLinkUIButton : MonoBehaviour 
 {	
-	private string _linkTopOpen = string.Empty;
+	private string _linkToOpen = string.Empty;
 	/// <summary>
 	/// Write-only. Setting it opens the link straight away.
 	/// </summary>
@@ -10,13 +10,13 @@ public class GotoLinkUIButton : MonoBehaviour
 	{
 		set
 		{
-			_linkTopOpen = value;
+			_linkToOpen = value;
 			OpenLink();
 		}
 	}
 
     public void OpenLink()
     {
-        Application.OpenURL (_linkTopOpen);
+        Application.OpenURL (_linkToOpen);
     }
 }

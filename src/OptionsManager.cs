@@ -29,8 +29,8 @@ public class OptionsManager : BaseController
 	public bool SoundOn
 	{
 		get{
-			int onOn = PlayerPrefs.GetInt(SOUND_KEY, 0);
-			if(onOn == 0)
+			int soundInYourPrefs = PlayerPrefs.GetInt(SOUND_KEY, 0);
+			if(soundInYourPrefs == 0)
 			{
 				_soundOn = true;
 			}
